@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -115,7 +116,7 @@ public class ClockTests : IDisposable
     public void UpArrowSpinsTheSecondHandAFullTurnRestingAtEachStep()
     {
         Press(KeyCode.UpArrow);
-        var rests = new System.Collections.Generic.List<int>();
+        var rests = new List<int>();
         for (int i = 0; i < 1300; i++)
         {
             Engine.Step();
