@@ -9,6 +9,9 @@ using UnityEngine;
 
 public class ClockScene
 {
+    /// <summary>The anchors under which the question's hour, minute, second and sign are shown.</summary>
+    public static readonly string[] Anchors = { "Q_hour_Text_Pos", "Q_minute_Text_Pos", "Q_second_Text_Pos", "Q_plus_minus_Text_Pos" };
+
     private static readonly string[] Buttons =
         { "AM_PM_Button", "hour_Hand_Button", "minute_Hand_Button", "second_Hand_Button", "Answer_Button" };
 
@@ -23,8 +26,7 @@ public class ClockScene
     public ClockScene()
     {
         Engine.NewScene();
-        foreach (string name in new[] { "hour_Hand", "minute_Hand", "second_Hand", "Canvas", "Button_Wall", "Time_Wall",
-                     "Q_hour_Text_Pos", "Q_minute_Text_Pos", "Q_second_Text_Pos", "Q_plus_minus_Text_Pos" })
+        foreach (string name in new[] { "hour_Hand", "minute_Hand", "second_Hand", "Canvas", "Button_Wall", "Time_Wall" }.Concat(Anchors))
         {
             Objects[name] = new GameObject(name);
         }
@@ -48,7 +50,6 @@ public class ClockScene
 
         foreach (MonoBehaviour script in Scripts)
         {
-            script.name = script.GetType().Name;
             foreach (FieldInfo field in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
             {
                 if (field.IsDefined(typeof(SerializeField)))
@@ -100,8 +101,7 @@ public class ClockScene
     /// <summary>One line of what the screen shows.</summary>
     public string Screen()
     {
-        string question = string.Join(" ", new[] { "Q_hour_Text_Pos", "Q_minute_Text_Pos", "Q_second_Text_Pos", "Q_plus_minus_Text_Pos" }
-            .Select(anchor => Objects[anchor].transform)
+        string question = string.Join(" ", Anchors.Select(name => Objects[name].transform)
             .Select(anchor => string.Join(",", Enumerable.Range(0, anchor.childCount).Select(i => anchor.GetChild(i).gameObject.name))));
         Quaternion amPm = Objects["AM_PM_Button"].transform.localRotation;
         return $"question {question} | hands {Angle("hour_Hand", 2)} {Angle("minute_Hand", 2)} {Angle("second_Hand", 2)}"

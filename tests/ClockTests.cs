@@ -84,8 +84,7 @@ public class ClockTests : IDisposable
             var next = new ClockScene();
             var answer = next.Script<Ans_Judgement_Director>();
             Assert.Equal(new[] { 1, 2, 3 }, answer.Ans_TiemNumber_Dict.Keys);
-            string[] anchors = { "Q_hour_Text_Pos", "Q_minute_Text_Pos", "Q_second_Text_Pos", "Q_plus_minus_Text_Pos" };
-            string[] shown = anchors.Select(anchor => next.Objects[anchor].transform.GetChild(0).gameObject.name).ToArray();
+            string[] shown = ClockScene.Anchors.Select(anchor => next.Objects[anchor].transform.GetChild(0).gameObject.name).ToArray();
             string[] expected = answer.Ans_TiemNumber_Dict.Values.Select(n => n == 0 ? "12" : n.ToString())
                 .Append(answer.Judge_AMorPM ? "+" : "-").ToArray();
             Assert.Equal(expected, shown);
