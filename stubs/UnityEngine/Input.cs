@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (not the engine itself): input, time, logging and the application, with
-// only the members that the clock scripts and the start call. Engine sets what is down for each fixed step.
+// only the members that the clock scripts and the start call. Engine sets what is down for each frame.
 using System;
 using System.Collections.Generic;
 
@@ -39,6 +39,7 @@ namespace UnityEngine
 
     public static class Time
     {
+        /// <summary>The fixed step's length; the scripts read it only in FixedUpdate.</summary>
         public static float deltaTime => Engine.FixedDeltaTime;
     }
 

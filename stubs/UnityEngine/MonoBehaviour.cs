@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (not the engine itself): the script base class and the engine's loop.
-// Engine plays the engine's fixed steps for the start and the tests: keys and clicks are down for one step.
+// Engine plays the engine's frames for the start and the tests: each frame runs the fixed steps that fall due
+// in it, none or several, then Update; keys and clicks are down for one frame.
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -25,6 +26,7 @@ namespace UnityEngine
         public const float FixedDeltaTime = 0.02f;
 
         internal static double time;
+        private static double fixedTime;
         internal static readonly List<(double due, MonoBehaviour script, string method)> invokes =
             new List<(double, MonoBehaviour, string)>();
         private static readonly List<MonoBehaviour> scripts = new List<MonoBehaviour>();
@@ -36,6 +38,7 @@ namespace UnityEngine
         public static void NewScene()
         {
             time = 0;
+            fixedTime = 0;
             invokes.Clear();
             scripts.Clear();
             Physics.colliders.Clear();
@@ -53,24 +56,37 @@ namespace UnityEngine
             scripts.ForEach(script => script.Call("Start"));
         }
 
-        /// <summary>The key is down during the next fixed step only.</summary>
+        /// <summary>The key is down during the next frame only.</summary>
         public static void Press(KeyCode key)
         {
             Input.keysDown.Add(key);
         }
 
-        /// <summary>The mouse moves to the screen point, and button 0 is down during the next fixed step only.</summary>
+        /// <summary>The mouse moves to the screen point, and button 0 is down during the next frame only.</summary>
         public static void Click(Vector3 screenPoint)
         {
             Input.mousePosition = screenPoint;
             Input.mouseButtonDown = true;
         }
 
-        /// <summary>One fixed step: FixedUpdate on every script, then the Invokes that fall due.</summary>
+        /// <summary>One frame of one fixed step.</summary>
         public static void Step()
         {
-            time += FixedDeltaTime;
-            scripts.ForEach(script => script.Call("FixedUpdate"));
+            Frame(FixedDeltaTime);
+        }
+
+        /// <summary>
+        /// One frame that lasts the given game time: FixedUpdate on every script for each fixed step that falls
+        /// due in it, then Update on every script, then the Invokes that fall due.
+        /// </summary>
+        public static void Frame(float seconds)
+        {
+            time += seconds;
+            for (; fixedTime + FixedDeltaTime <= time + 1e-6; fixedTime += FixedDeltaTime)
+            {
+                scripts.ForEach(script => script.Call("FixedUpdate"));
+            }
+            scripts.ForEach(script => script.Call("Update"));
             foreach (var due in invokes.FindAll(invoke => invoke.due <= time + 1e-6))
             {
                 invokes.Remove(due);
