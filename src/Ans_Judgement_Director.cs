@@ -54,7 +54,7 @@ public class Ans_Judgement_Director : MonoBehaviour
         Button_Wall.transform.rotation = Quaternion.Euler(0,12,0); 
     }
 
-    private void FixedUpdate() 
+    private void Update() 
     {
         if(now_Ans_Judge_Flag == false)
         {
@@ -68,7 +68,7 @@ public class Ans_Judgement_Director : MonoBehaviour
         {
             if(Input.anyKey)
             {
-                // Runs on every physics step while a key is held, so EndGames can be scheduled
+                // Runs on every frame while a key is held, so EndGames can be scheduled
                 // several times; only the first call has any visible effect.
                 Invoke(nameof(EndGames),1.0f);
             }
@@ -124,7 +124,7 @@ public class Ans_Judgement_Director : MonoBehaviour
             }
 
             // Clearing the click flag here stops the same click from being judged again on the
-            // next physics step.
+            // next frame.
             times_Button_Contoroller.Answer_Button_clicked_Flag = false;
 
         }

@@ -43,6 +43,14 @@ public class TimesHand_Set_Controller : MonoBehaviour
     private bool second_Count_JustFit_Flag;
 
     /// <summary>
+    /// Arrow keys pressed since the last physics step. A key down is seen once per frame in Update,
+    /// and a frame may hold no physics step or several, so FixedUpdate reads the press from here.
+    /// </summary>
+    private bool hour_Key_Flag;
+    private bool minute_Key_Flag;
+    private bool second_Key_Flag;
+
+    /// <summary>
     /// Degrees per second for the hour and minute hands; the second hand runs six times faster, 180
     /// degrees per second.
     /// </summary>
@@ -102,9 +110,11 @@ public class TimesHand_Set_Controller : MonoBehaviour
         second_Count_JustFit_Flag = true;
     }
 
-    private void FixedUpdate()
+    private void Update()
     {
-        TimeHands_change();
+        hour_Key_Flag |= Input.GetKeyDown(KeyCode.LeftArrow);
+        minute_Key_Flag |= Input.GetKeyDown(KeyCode.RightArrow);
+        second_Key_Flag |= Input.GetKeyDown(KeyCode.UpArrow);
 
         if(Input.GetKeyDown(KeyCode.Space))
         {
@@ -113,6 +123,12 @@ public class TimesHand_Set_Controller : MonoBehaviour
             Debug.Log("second:" + second_Count);
             Debug.Log("just:" + second_Count_JustFit_Flag);
         }
+    }
+
+    private void FixedUpdate()
+    {
+        TimeHands_change();
+        hour_Key_Flag = minute_Key_Flag = second_Key_Flag = false;
 
         // The second hand is only advanced every 0.2 seconds of accumulated time, not on every
         // physics step.
@@ -129,7 +145,7 @@ public class TimesHand_Set_Controller : MonoBehaviour
     private void TimeHands_change()
     {
 
-        if(Input.GetKeyDown(KeyCode.RightArrow) || times_Button_Contoroller.Minute_Hand_Button_clicked_Flag == true)
+        if(minute_Key_Flag == true || times_Button_Contoroller.Minute_Hand_Button_clicked_Flag == true)
         {
             // A new press is ignored until the current step finishes, so a count cannot jump by
             // two in one move.
@@ -140,7 +156,7 @@ public class TimesHand_Set_Controller : MonoBehaviour
             }
         }
 
-        if(Input.GetKeyDown(KeyCode.LeftArrow) || times_Button_Contoroller.Hour_Hand_Button_clicked_Flag == true)
+        if(hour_Key_Flag == true || times_Button_Contoroller.Hour_Hand_Button_clicked_Flag == true)
         {
             if(hour_Move_Flag == false)
             {
@@ -152,7 +168,7 @@ public class TimesHand_Set_Controller : MonoBehaviour
         }
 
 
-        if(Input.GetKeyDown(KeyCode.UpArrow) || times_Button_Contoroller.Second_Hand_Button_clicked_Flag == true)
+        if(second_Key_Flag == true || times_Button_Contoroller.Second_Hand_Button_clicked_Flag == true)
         {
             if(second_Move_Flag == false)
             {

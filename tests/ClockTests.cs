@@ -30,10 +30,11 @@ public class ClockTests : IDisposable
         for (int i = 0; i < count; i++) Engine.Step();
     }
 
+    /// <summary>The key is down for one frame; an arrow key moves its hand at the next fixed step, in the frame after.</summary>
     private static void Press(KeyCode key)
     {
         Engine.Press(key);
-        Engine.Step();
+        Steps(2);
     }
 
     private void Click(string name)
@@ -100,6 +101,11 @@ public class ClockTests : IDisposable
         Assert.InRange(Angle("minute_Hand"), 340f, 350f);
         Steps(26);
         Assert.Equal(330f, Angle("minute_Hand"), 0.01f);
+        // A press in a frame that holds no fixed step is kept for the next one.
+        Engine.Press(KeyCode.RightArrow);
+        Engine.Frame(Engine.FixedDeltaTime / 2);
+        Engine.Step();
+        Assert.Equal(2, hands.Minute_Count);
     }
 
     [Fact]
@@ -172,7 +178,9 @@ public class ClockTests : IDisposable
     public void TheReturnThatAnsweredEndsTheGameOneSecondLater()
     {
         SetClockToQuestion();
-        Press(KeyCode.Return);
+        // Pressed in a frame that holds no fixed step.
+        Engine.Press(KeyCode.Return);
+        Engine.Frame(Engine.FixedDeltaTime / 2);
         Steps(49);
         Assert.True(Engine.Running);
         Assert.DoesNotContain("ゲーム終了", Logged);
@@ -197,7 +205,9 @@ public class ClockTests : IDisposable
     {
         Press(KeyCode.LeftArrow);
         Press(KeyCode.UpArrow);
-        Press(KeyCode.Space);
+        // Logged once in a frame that holds two fixed steps.
+        Engine.Press(KeyCode.Space);
+        Engine.Frame(2 * Engine.FixedDeltaTime);
         Assert.Equal(new[] { "hour:11", "minute:0", "second:1", "just:False" }, Logged);
     }
 
