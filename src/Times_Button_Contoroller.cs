@@ -92,7 +92,7 @@ public class Times_Button_Contoroller : MonoBehaviour
         Application.targetFrameRate = 60;
     }
 
-    private void FixedUpdate() 
+    private void Update() 
     {
         if(Input.GetKeyDown(KeyCode.DownArrow))
         {
@@ -146,7 +146,7 @@ public class Times_Button_Contoroller : MonoBehaviour
 
     /// <summary>
     /// The toggle is split from the click so that both the down arrow and the button go through one
-    /// flip per physics step, turning the button 180 degrees about x.
+    /// flip per frame, turning the button 180 degrees about x.
     /// </summary>
     private void change_AM_PM()
     {

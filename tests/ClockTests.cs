@@ -144,6 +144,10 @@ public class ClockTests : IDisposable
         Assert.Equal(1f, Math.Abs(scene.Objects["AM_PM_Button"].transform.localRotation.x), 0.0001f);
         Press(KeyCode.DownArrow);
         Assert.True(buttons.Now_AMorPM);
+        // A frame that holds two fixed steps still turns it once.
+        Engine.Press(KeyCode.DownArrow);
+        Engine.Frame(2 * Engine.FixedDeltaTime);
+        Assert.False(buttons.Now_AMorPM);
     }
 
     [Fact]
@@ -158,6 +162,10 @@ public class ClockTests : IDisposable
         Click("second_Hand_Button");
         Click("AM_PM_Button");
         Assert.Equal((11, 1, 1, false), (hands.Hour_Count, hands.Minute_Count, hands.Second_Count, buttons.Now_AMorPM));
+        // A click in a frame that holds no fixed step still counts.
+        Engine.Click(scene.Objects["AM_PM_Button"].transform.localPosition);
+        Engine.Frame(Engine.FixedDeltaTime / 2);
+        Assert.True(buttons.Now_AMorPM);
     }
 
     [Fact]
