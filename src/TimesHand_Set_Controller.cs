@@ -54,7 +54,7 @@ public class TimesHand_Set_Controller : MonoBehaviour
     /// Degrees per second for the hour and minute hands; the second hand runs six times faster, 180
     /// degrees per second.
     /// </summary>
-    private const float HOND_MOVE_FLOAT = 30.0f;
+    private const float HAND_MOVE_FLOAT = 30.0f;
     private const float STOP_FLOAT_NUMBER = 0.2f;
 
     private float now_Time;
@@ -186,7 +186,7 @@ public class TimesHand_Set_Controller : MonoBehaviour
                 // Rotates clockwise until the z angle reaches the stop value, then snaps to the
                 // exact angle. For count 3 the hand stops at or below 270 and is set to -90, which
                 // Unity reports as 270.
-                minute_Hand.transform.Rotate(new Vector3(0.0f, 0.0f, -HOND_MOVE_FLOAT) * Time.deltaTime, Space.Self);
+                minute_Hand.transform.Rotate(new Vector3(0.0f, 0.0f, -HAND_MOVE_FLOAT) * Time.deltaTime, Space.Self);
 
                 if(minute_Hand.transform.rotation.eulerAngles.z <= minute_Stop_Number)
                 {
@@ -207,7 +207,7 @@ public class TimesHand_Set_Controller : MonoBehaviour
                 }
 
                 Set_Times_Hour_Update();
-                hour_Hand.transform.Rotate(new Vector3(0.0f,0.0f,HOND_MOVE_FLOAT) * Time.deltaTime, Space.Self);
+                hour_Hand.transform.Rotate(new Vector3(0.0f,0.0f,HAND_MOVE_FLOAT) * Time.deltaTime, Space.Self);
 
                 // The hour hand turns the other way, so it stops once the angle reaches the stop
                 // value or more. For count 0 the stop is 358.5 so a value near 360 is caught
@@ -241,7 +241,7 @@ public class TimesHand_Set_Controller : MonoBehaviour
             if(judge_congratulation_Flag == false)
             {
                 Set_Times_Second_Update();
-                second_Hand.transform.Rotate(new Vector3(0.0f,0.0f,-HOND_MOVE_FLOAT * 6.0f) * Time.deltaTime, Space.Self);
+                second_Hand.transform.Rotate(new Vector3(0.0f,0.0f,-HAND_MOVE_FLOAT * 6.0f) * Time.deltaTime, Space.Self);
 
                 if(second_Hand.transform.rotation.eulerAngles.z <= second_Stop_Number)
                 {
