@@ -70,10 +70,10 @@ public class Question_Generator : MonoBehaviour
     private GameObject Q_minus;
 
 
-    private int Q_obj_1;
-    private int Q_obj_2;
-    private int Q_obj_3;
-    private bool Q_obj_4;
+    private int Q_hour_Number;
+    private int Q_minute_Number;
+    private int Q_second_Number;
+    private bool Q_plus_Flag;
 
     private void Awake() 
     {
@@ -107,12 +107,12 @@ public class Question_Generator : MonoBehaviour
     {
         // Writes straight into the director's dictionary through its property, so the director
         // must be assigned in the inspector or this throws.
-        ans_Judgement_Director.Ans_TimeNumber_Dict[1] = Q_obj_1;
-        ans_Judgement_Director.Ans_TimeNumber_Dict[2] = Q_obj_2;
-        ans_Judgement_Director.Ans_TimeNumber_Dict[3] = Q_obj_3;
+        ans_Judgement_Director.Ans_TimeNumber_Dict[1] = Q_hour_Number;
+        ans_Judgement_Director.Ans_TimeNumber_Dict[2] = Q_minute_Number;
+        ans_Judgement_Director.Ans_TimeNumber_Dict[3] = Q_second_Number;
         // The sign doubles as the expected morning or evening choice: plus must be answered with
         // Now_AMorPM true, minus with false.
-        ans_Judgement_Director.Judge_AMorPM = Q_obj_4;
+        ans_Judgement_Director.Judge_AMorPM = Q_plus_Flag;
     }
 
     private void Question_obj_View()
@@ -122,11 +122,11 @@ public class Question_Generator : MonoBehaviour
         GameObject question_3;
         GameObject question_4;
 
-        question_1 = Instantiate(Q_obj_Dict[Q_obj_1],Q_hour_Text_Pos.transform);
-        question_2 = Instantiate(Q_obj_Dict[Q_obj_2],Q_minute_Text_Pos.transform);
-        question_3 = Instantiate(Q_obj_Dict[Q_obj_3],Q_second_Text_Pos.transform);
+        question_1 = Instantiate(Q_obj_Dict[Q_hour_Number],Q_hour_Text_Pos.transform);
+        question_2 = Instantiate(Q_obj_Dict[Q_minute_Number],Q_minute_Text_Pos.transform);
+        question_3 = Instantiate(Q_obj_Dict[Q_second_Number],Q_second_Text_Pos.transform);
 
-        if(Q_obj_4)
+        if(Q_plus_Flag)
         {
             question_4 = Instantiate(Q_plus,Q_plus_minus_Text_Pos.transform);
         }
@@ -147,16 +147,16 @@ public class Question_Generator : MonoBehaviour
     {
         // Each value is in 0 to 11 because Random.Range with int arguments excludes the upper
         // bound.
-        Q_obj_1 = RandomNumber_Cre(12);
-        Q_obj_2 = RandomNumber_Cre(12);
-        Q_obj_3 = RandomNumber_Cre(12);
+        Q_hour_Number = RandomNumber_Cre(12);
+        Q_minute_Number = RandomNumber_Cre(12);
+        Q_second_Number = RandomNumber_Cre(12);
         if(RandomNumber_Cre(2)==1)
         {
-           Q_obj_4 = true;
+           Q_plus_Flag = true;
         }
         else
         {
-            Q_obj_4 = false;
+            Q_plus_Flag = false;
         }
     }
 
