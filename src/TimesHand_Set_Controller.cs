@@ -51,8 +51,8 @@ public class TimesHand_Set_Controller : MonoBehaviour
     private bool second_Key_Flag;
 
     /// <summary>
-    /// Degrees per second for the hour and minute hands; the second hand runs six times faster, 180
-    /// degrees per second.
+    /// Degrees per second for the hour and minute hands. The second hand turns six times as far per
+    /// step, 3.6 degrees, but only on each 0.2 second tick.
     /// </summary>
     private const float HAND_MOVE_FLOAT = 30.0f;
     private const float STOP_FLOAT_NUMBER = 0.2f;
@@ -469,8 +469,8 @@ public class TimesHand_Set_Controller : MonoBehaviour
                 break;
 
             case 12:
-                // The stop is 3 rather than 0 because the second hand moves about 36 degrees per
-                // tick and needs a wider margin before the angle wraps.
+                // The stop is 3 rather than 0 because the second hand moves 3.6 degrees per tick
+                // and needs a wider margin before the angle wraps.
                 second_Stop_Number = 3.0f;
                 second_Reset_Number = 360.0f;
                 break;
