@@ -23,7 +23,7 @@ public class Ans_Judgement_Director : MonoBehaviour
     /// <summary>
     /// Keys 1, 2 and 3 hold hour, minute and second; Question_Generator fills this in its Start.
     /// </summary>
-    Dictionary<int, int> ans_TimeNumber_Dict = new Dictionary<int, int>();
+    Dictionary<int, int> ans_TiemNumber_Dict = new Dictionary<int, int>();
     Dictionary<int, int> player_TimeNumber_Dict = new Dictionary<int, int>();
 
     private bool now_Ans_Judge_Flag;
@@ -32,10 +32,10 @@ public class Ans_Judgement_Director : MonoBehaviour
     private bool judge_AMorPM;
 
 
-    public Dictionary<int,int> Ans_TimeNumber_Dict 
+    public Dictionary<int,int> Ans_TiemNumber_Dict 
     {
-        get {return ans_TimeNumber_Dict;}
-        set {ans_TimeNumber_Dict = value;}
+        get {return ans_TiemNumber_Dict;}
+        set {ans_TiemNumber_Dict = value;}
     }
 
     public bool Judge_AMorPM 
@@ -95,14 +95,14 @@ public class Ans_Judgement_Director : MonoBehaviour
                 {
                     // SequenceEqual compares in insertion order, so both dictionaries must be
                     // filled in the order 1, 2, 3 or a matching time is judged wrong.
-                    if(judge_AMorPM == true && ans_TimeNumber_Dict.SequenceEqual(player_TimeNumber_Dict))
+                    if(judge_AMorPM == true && ans_TiemNumber_Dict.SequenceEqual(player_TimeNumber_Dict))
                     {
                         judge_congratulation_Flag = true; 
                     }   
                 }
                 else
                 {
-                    if(judge_AMorPM == false && ans_TimeNumber_Dict.SequenceEqual(player_TimeNumber_Dict))
+                    if(judge_AMorPM == false && ans_TiemNumber_Dict.SequenceEqual(player_TimeNumber_Dict))
                     {
                         judge_congratulation_Flag = true;
                     }

@@ -107,9 +107,9 @@ public class Question_Generator : MonoBehaviour
     {
         // Writes straight into the director's dictionary through its property, so the director
         // must be assigned in the inspector or this throws.
-        ans_Judgement_Director.Ans_TimeNumber_Dict[1] = Q_hour_Number;
-        ans_Judgement_Director.Ans_TimeNumber_Dict[2] = Q_minute_Number;
-        ans_Judgement_Director.Ans_TimeNumber_Dict[3] = Q_second_Number;
+        ans_Judgement_Director.Ans_TiemNumber_Dict[1] = Q_hour_Number;
+        ans_Judgement_Director.Ans_TiemNumber_Dict[2] = Q_minute_Number;
+        ans_Judgement_Director.Ans_TiemNumber_Dict[3] = Q_second_Number;
         // The sign doubles as the expected morning or evening choice: plus must be answered with
         // Now_AMorPM true, minus with false.
         ans_Judgement_Director.Judge_AMorPM = Q_plus_Flag;

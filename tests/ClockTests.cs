@@ -56,7 +56,7 @@ public class ClockTests : IDisposable
 
     private string[] Logged => log.ToString().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
 
-    private int Question(int key) => director.Ans_TimeNumber_Dict[key];
+    private int Question(int key) => director.Ans_TiemNumber_Dict[key];
 
     /// <summary>Turns the hour and minute hands together, then catches the second hand resting at second.</summary>
     private void SetClock(int hour, int minute, int second, bool amPm)
@@ -84,9 +84,9 @@ public class ClockTests : IDisposable
         {
             var next = new ClockScene();
             var answer = next.Script<Ans_Judgement_Director>();
-            Assert.Equal(new[] { 1, 2, 3 }, answer.Ans_TimeNumber_Dict.Keys);
+            Assert.Equal(new[] { 1, 2, 3 }, answer.Ans_TiemNumber_Dict.Keys);
             string[] shown = ClockScene.Anchors.Select(anchor => next.Objects[anchor].transform.GetChild(0).gameObject.name).ToArray();
-            string[] expected = answer.Ans_TimeNumber_Dict.Values.Select(n => n == 0 ? "12" : n.ToString())
+            string[] expected = answer.Ans_TiemNumber_Dict.Values.Select(n => n == 0 ? "12" : n.ToString())
                 .Append(answer.Judge_AMorPM ? "+" : "-").ToArray();
             Assert.Equal(expected, shown);
         }
